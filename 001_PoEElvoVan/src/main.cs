@@ -45,8 +45,9 @@ namespace PoE_ElvoVan
             Directory.CreateDirectory("out/Strict");
 
             string ninja = Environment.GetEnvironmentVariable("ELVOVAN_NINJA") ?? "https://poe.ninja/api/data";
-            string overview = ninja + "/itemoverview?league=" + settings.GetLeague() + "&type=";
-            msg.CMW("Downloading prices for " + settings.GetLeague(), true, 1);
+            string league = settings.GetLeague();
+            string overview = ninja + "/itemoverview?league=" + league + "&type=";
+            msg.CMW("Downloading prices for " + league, true, 1);
             web.SaveString(overview + "BaseType", "data/ninja.base.json");
             web.SaveString(overview + "Fossil", "data/ninja.fossil.json");
             web.SaveString(overview + "Scarab", "data/ninja.scarab.json");
@@ -85,9 +86,10 @@ namespace PoE_ElvoVan
 
             if (settings.GetInstall())
             {
-                File.Copy("out/Normal.filter", Path.Combine(settings.GetPath(), "Normal.filter"), true);
-                File.Copy("out/Strict.filter", Path.Combine(settings.GetPath(), "Strict.filter"), true);
-                msg.CMW("Installed into " + settings.GetPath(), true, 2);
+                string path = settings.GetPath();
+                File.Copy("out/Normal.filter", Path.Combine(path, "Normal.filter"), true);
+                File.Copy("out/Strict.filter", Path.Combine(path, "Strict.filter"), true);
+                msg.CMW("Installed into " + path, true, 2);
             }
         }
     }
