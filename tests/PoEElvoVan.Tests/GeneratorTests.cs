@@ -7,9 +7,6 @@ using Xunit;
 
 namespace PoEElvoVan.Tests
 {
-    /// <summary>
-    /// The generators keep their lists in statics for the whole run, so each test uses names of its own.
-    /// </summary>
     public class GeneratorTests : Work
     {
         public GeneratorTests()
@@ -37,6 +34,11 @@ namespace PoEElvoVan.Tests
             Assert.Contains("\"Prismatic Ring\"", block);
             Assert.DoesNotContain("Paua Amulet", block);
             Assert.Contains("    Rarity = Unique", block);
+
+            // A second call lists only its own prices.
+            File.WriteAllText("data/ninja.accessory.json", "{'lines':[{'baseType':'Paua Amulet','chaosValue':50}]}");
+            AccessoryGenerator.GenAccessory("accessory", 50);
+            Assert.DoesNotContain("Prismatic Ring", Blocks("accessory")[1]);
         }
 
         [Fact]
@@ -50,6 +52,10 @@ namespace PoEElvoVan.Tests
             string block = Blocks("weapon").Single();
             Assert.Single(block.Split(new[] { "\"Jewelled Foil\"" }, StringSplitOptions.None).Skip(1));
             Assert.DoesNotContain("Harbinger Bow", block);
+
+            File.WriteAllText("data/ninja.weapon.json", "{'lines':[{'name':'C','baseType':'Harbinger Bow','chaosValue':400}]}");
+            weapon.Gen("weapon", 50);
+            Assert.DoesNotContain("Jewelled Foil", Blocks("weapon")[1]);
         }
 
         [Fact]
@@ -62,6 +68,10 @@ namespace PoEElvoVan.Tests
             string block = Blocks("fossil").Single();
             Assert.Contains("\"Jagged Fossil\"", block);
             Assert.DoesNotContain("Dense Fossil", block);
+
+            File.WriteAllText("data/ninja.fossil.json", "{'lines':[{'name':'Jagged Fossil','chaosValue':4},{'name':'Dense Fossil','chaosValue':5}]}");
+            fossil.Gen("fossil", 5);
+            Assert.DoesNotContain("Jagged Fossil", Blocks("fossil")[1]);
         }
 
         [Fact]
@@ -82,6 +92,12 @@ namespace PoEElvoVan.Tests
                     Assert.Equal(band == i, blocks[band].Contains("\"" + names[i] + "\""));
                 }
             }
+
+            // Priced again, a scarab is only in the band of its new price.
+            File.WriteAllText("data/ninja.scarab.json", "{'lines':[{'name':'Rusted Test Scarab','chaosValue':101}]}");
+            scarab.Gen("scarab");
+            Assert.Equal(new[] { false, false, false, false, true }, Blocks("scarab").Skip(5).Select(b => b.Contains("\"Rusted Test Scarab\"")));
+            Assert.DoesNotContain("Golden Test Scarab", Blocks("scarab")[9]);
         }
 
         [Fact]

@@ -16,6 +16,7 @@ namespace PoE_ElvoVan.generator
         public static void GenAccessory(string section, int basev)
         {
             var list = new System.Collections.Generic.List<string>();
+            iB = null;
             var contents = File.ReadAllText("data/ninja.accessory.json", Encoding.UTF8);
             var jsonData = JsonConvert.DeserializeObject<Root>(contents);
             foreach (Line l in jsonData.lines)

@@ -17,6 +17,7 @@ namespace PoE_ElvoVan.generator
             /*
             Fossile
             */
+            iB = null;
             var list = new System.Collections.Generic.List<string>();
             var contents = File.ReadAllText("data/ninja.fossil.json", Encoding.UTF8);
             var jsonData = JsonConvert.DeserializeObject<Root>(contents);

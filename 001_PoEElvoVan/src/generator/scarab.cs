@@ -22,6 +22,7 @@ namespace PoE_ElvoVan.generator
         public static void Gen(string section)
         {
             List<string> allItems = new List<string>();
+            iBbasic = iB5c = iB10c = iB100c = iBhigh = null;
             // scarabs
             Root scarab = JsonConvert.DeserializeObject<Root>(File.ReadAllText("data/ninja.scarab.json", Encoding.UTF8));
             foreach (Line l in scarab.lines)

@@ -19,6 +19,7 @@ namespace PoE_ElvoVan.generator
         {
             Root lnb = JsonConvert.DeserializeObject<Root>(File.ReadAllText("data/ninja.weapon.json", Encoding.UTF8));
             List<string> sended = new List<string>();
+            iB = null;
             foreach (Line l in lnb.lines)
             {
                 // The price is rounded to a whole number before the comparison, halves to even.
