@@ -72,9 +72,11 @@ namespace PoE_ElvoVan
             try
             {
                 Uri uri = new Uri(url);
-                // Writes the raw bytes and replaces any existing file; the Encoding set above
-                // affects only string downloads.
-                client.DownloadFile(uri, path);
+                // Writes the raw bytes beside path and replaces any existing file only once the
+                // download has succeeded; the Encoding set above affects only string downloads.
+                client.DownloadFile(uri, path + ".new");
+                File.Copy(path + ".new", path, true);
+                File.Delete(path + ".new");
             }
             catch (WebException e)
             {
