@@ -139,7 +139,7 @@ namespace PoE_ElvoVan.compiler {
                     iC = iC + string.Format(" \"{0}\"", Class);
                 }
                 
-                if (iC != "") {
+                if (!string.IsNullOrEmpty(iC)) {
                     File.AppendAllText(outpath, "    Class " + iC + " " + System.Environment.NewLine);
                 }
             }
@@ -149,7 +149,7 @@ namespace PoE_ElvoVan.compiler {
                     iB = iB + string.Format(" \"{0}\"", BaseType);
                 }
                 
-                if (iB != "") {
+                if (!string.IsNullOrEmpty(iB)) {
                     File.AppendAllText(outpath, "    BaseType " + iB + " " + System.Environment.NewLine);
                 }
             }

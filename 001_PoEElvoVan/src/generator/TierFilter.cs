@@ -31,12 +31,12 @@ namespace PoE_ElvoVan.generator
         }
         public static string[] Str()
         {
-            string[] lstStr = new string[] { "Astral", "Tower", "Burgonet", "Ancient", "Fencer", "Goliath", "Pig-Faced", "Crusader Boots", "Vaal Gauntlets", "Prophet Crown", "Antique Greaves", "Vaal Greaves", "Siege Helmet", "Reinforced Greeves", "Soldier Boots", "Aventail Helmet", "Reaver Helmet", "Saint's Hauberk", "Samnite Helmet" };
+            string[] lstStr = new string[] { "Astral", "Tower", "Burgonet", "Ancient", "Fencer", "Goliath", "Pig-Faced", "Crusader Boots", "Vaal Gauntlets", "Prophet Crown", "Antique Greaves", "Vaal Greaves", "Siege Helmet", "Reinforced Greaves", "Soldier Boots", "Aventail Helmet", "Reaver Helmet", "Saint's Hauberk", "Samnite Helmet" };
             return lstStr;
         }
         public static string[] GetDexBases()
         {
-            string[] lstDex = new string[] { "Claw", "Bow", "Quiver", "Deerskin", "Ambusher", "Wyrnmscale", "Gouger", "Dagger", "Spiked", "Hood", "Ursine", "Oak", "Carnal", "Vaal Buckler", "Nightmare Bascinet", "Poignard", "Gutting Knife", "Vaal Mask", "Throat Stabber", "Lion Pelt", "Stealth Gloves", "Battle Buckler", "Shagreen Boots", "Shagreen Gloves", "Sharkskin Gloves", "Enameled Buckler", "Corsair Sword", "Slink Boots", "Stealth Boots", "Slink Gloves", "Wolf Pelt" };
+            string[] lstDex = new string[] { "Claw", "Bow", "Quiver", "Deerskin", "Ambusher", "Wyrmscale", "Gouger", "Dagger", "Spiked", "Hood", "Ursine", "Oak", "Carnal", "Vaal Buckler", "Nightmare Bascinet", "Poignard", "Gutting Knife", "Vaal Mask", "Throat Stabber", "Lion Pelt", "Stealth Gloves", "Battle Buckler", "Shagreen Boots", "Shagreen Gloves", "Sharkskin Gloves", "Enameled Buckler", "Corsair Sword", "Slink Boots", "Stealth Boots", "Slink Gloves", "Wolf Pelt" };
             return lstDex;
         }
         /// <summary>
