@@ -64,7 +64,7 @@ namespace PoE_ElvoVan
             foreach (string filter in new[] { "Normal", "Strict" })
             {
                 string file = "out/" + filter + ".filter";
-                foreach (string sec in settings.GetStructure())
+                foreach (string sec in settings.GetStructures())
                 {
                     msg.CMW(filter + ": " + sec, true, 0);
                     settings.WriteSection(sec);

@@ -111,7 +111,7 @@ namespace PoE_ElvoVan.compiler {
             File.AppendAllText(outpath, "#### Contact:   jdoe@poe.example / http://chat.example" + System.Environment.NewLine);
         }
 
-        public static void DoCompile(Block bl, string bltype, string type) {
+        public static void DoCompile(Block bl, string bltype, string filter) {
             // A blank line before each block keeps the blocks apart in the output.
             File.AppendAllText(outpath, "" + System.Environment.NewLine);
             
@@ -125,7 +125,7 @@ namespace PoE_ElvoVan.compiler {
 
             // In the Strict filter a Normal block is always written as Hide, whatever its Show
             // flag says.
-            if((bltype == "Normal") && (type == "Strict")) {
+            if((bltype == "Normal") && (filter == "Strict")) {
                 //If the source section is Normal, Strict will Hide it.
                 show = "Hide";
             }
@@ -310,7 +310,7 @@ namespace PoE_ElvoVan.compiler {
             
             // If Source block is Normal & Destination Filter is Strict, Block is already Hidden.
             // No Actions to apply to this block.
-            if((bltype == "Normal") && (type == "Strict")) {} else {
+            if((bltype == "Normal") && (filter == "Strict")) {} else {
                 
                 // Actions must not be null when this loop is reached. A null value joins as empty
                 // text, leaving extra spaces.

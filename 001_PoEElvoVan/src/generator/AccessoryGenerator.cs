@@ -10,10 +10,10 @@ namespace PoE_ElvoVan.generator
         static string iB;
 
         /// <summary>
-        /// Gathers base types whose chaosValue, as an int, is at least basev. The path is relative
+        /// Gathers base types whose chaosValue, as an int, is at least uniquev. The path is relative
         /// to the working directory.
         /// </summary>
-        public static void GenAccessory(string section, int basev)
+        public static void GenAccessory(string section, int uniquev)
         {
             var list = new System.Collections.Generic.List<string>();
             iB = null;
@@ -22,7 +22,7 @@ namespace PoE_ElvoVan.generator
             foreach (Line l in jsonData.lines)
             {
                 int value1 = Convert.ToInt32(l.chaosValue);
-                int value2 = Convert.ToInt32(basev);
+                int value2 = Convert.ToInt32(uniquev);
                 if (value1 < value2)
                 {
                     continue;

@@ -29,7 +29,7 @@ namespace PoE_ElvoVan.generator
             string[] lstInt = new string[] { "Wand", "Sorcerer", "Mind", "Bone", "Silk", "Arcanist", "Spirit", "Solaris", "Slippers", "Samite", "Demon's Horn", "Conjurer Gloves", "Slaughter Knife", "Deicide", "Conjurer", "Necromancer", "Deicide", "Platinum Kris", "Zealot Boots", "Golden Kris", "Steel Circlet", "Butcher Knife", "Embroidered Gloves", "Void Sceptre", "Opal Sceptre", "Abyssal Sceptre", "Crystal Sceptre", "Carnal Sceptre", "Vaal Sceptre", "Quartz Sceptre", "Shadow Sceptre", "Grinning Fetish", "Crystal Sceptre", "Lead Sceptre", "Blood Sceptre", "Royal Sceptre", "Stabilising Sceptre", "Abyssal Sceptre", "Karui Sceptre", "Tyrant's Sekhem", "Opal Sceptre", "Platinum Sceptre", "Vaal Sceptre", "Carnal Sceptre", "Void Sceptre", "Alternating Sceptre", "Sambar Sceptre" };
             return lstInt;
         }
-        public static string[] Str()
+        public static string[] GetStrBases()
         {
             string[] lstStr = new string[] { "Astral", "Tower", "Burgonet", "Ancient", "Fencer", "Goliath", "Pig-Faced", "Crusader Boots", "Vaal Gauntlets", "Prophet Crown", "Antique Greaves", "Vaal Greaves", "Siege Helmet", "Reinforced Greaves", "Soldier Boots", "Aventail Helmet", "Reaver Helmet", "Saint's Hauberk", "Samnite Helmet" };
             return lstStr;
@@ -47,51 +47,50 @@ namespace PoE_ElvoVan.generator
         /// </summary>
         public static void Gen(string section, int tierValue, bool tier1HAxe, bool tier2HAxe, bool tierBow, bool tierClaw, bool tierDagger, bool tier1HMace, bool tier2HMace, bool tierSceptre, bool tierStaff, bool tier1HSword, bool tier2HSword, bool tierWand, bool tierBody, bool tierBoots, bool tierGloves, bool tierHelmet, bool tierShield, bool tierQuiver, List<string> tierBaseInclude, List<string> tierBaseExclude)
         {
-            Root lnb = JsonConvert.DeserializeObject<Root>(File.ReadAllText("data/ninja.base.json", Encoding.UTF8));
+            Root overview = JsonConvert.DeserializeObject<Root>(File.ReadAllText("data/ninja.base.json", Encoding.UTF8));
             // generate for every item type
-            ForEachLine(lnb, "One Handed Axe", tier1HAxe, section, tierValue, tierBaseInclude, tierBaseExclude);
-            ForEachLine(lnb, "Two Handed Axe", tier2HAxe, section, tierValue, tierBaseInclude, tierBaseExclude);
-            ForEachLine(lnb, "Bow", tierBow, section, tierValue, tierBaseInclude, tierBaseExclude);
-            ForEachLine(lnb, "Claw", tierClaw, section, tierValue, tierBaseInclude, tierBaseExclude);
-            ForEachLine(lnb, "Dagger", tierDagger, section, tierValue, tierBaseInclude, tierBaseExclude);
-            ForEachLine(lnb, "One Handed Mace", tier1HMace, section, tierValue, tierBaseInclude, tierBaseExclude);
-            ForEachLine(lnb, "Two Handed Mace", tier2HMace, section, tierValue, tierBaseInclude, tierBaseExclude);
-            ForEachLine(lnb, "Sceptre", tierSceptre, section, tierValue, tierBaseInclude, tierBaseExclude);
-            ForEachLine(lnb, "Staff", tierStaff, section, tierValue, tierBaseInclude, tierBaseExclude);
-            ForEachLine(lnb, "One Handed Sword", tier1HSword, section, tierValue, tierBaseInclude, tierBaseExclude);
-            ForEachLine(lnb, "Two Handed Sword", tier2HSword, section, tierValue, tierBaseInclude, tierBaseExclude);
-            ForEachLine(lnb, "Wand", tierWand, section, tierValue, tierBaseInclude, tierBaseExclude);
-            ForEachLine(lnb, "Body Armour", tierBody, section, tierValue, tierBaseInclude, tierBaseExclude);
-            ForEachLine(lnb, "Boots", tierBoots, section, tierValue, tierBaseInclude, tierBaseExclude);
-            ForEachLine(lnb, "Gloves", tierGloves, section, tierValue, tierBaseInclude, tierBaseExclude);
-            ForEachLine(lnb, "Helmet", tierHelmet, section, tierValue, tierBaseInclude, tierBaseExclude);
-            ForEachLine(lnb, "Shield", tierShield, section, tierValue, tierBaseInclude, tierBaseExclude);
-            ForEachLine(lnb, "Quiver", tierQuiver, section, tierValue, tierBaseInclude, tierBaseExclude);
+            ForEachLine(overview, "One Handed Axe", tier1HAxe, section, tierValue, tierBaseInclude, tierBaseExclude);
+            ForEachLine(overview, "Two Handed Axe", tier2HAxe, section, tierValue, tierBaseInclude, tierBaseExclude);
+            ForEachLine(overview, "Bow", tierBow, section, tierValue, tierBaseInclude, tierBaseExclude);
+            ForEachLine(overview, "Claw", tierClaw, section, tierValue, tierBaseInclude, tierBaseExclude);
+            ForEachLine(overview, "Dagger", tierDagger, section, tierValue, tierBaseInclude, tierBaseExclude);
+            ForEachLine(overview, "One Handed Mace", tier1HMace, section, tierValue, tierBaseInclude, tierBaseExclude);
+            ForEachLine(overview, "Two Handed Mace", tier2HMace, section, tierValue, tierBaseInclude, tierBaseExclude);
+            ForEachLine(overview, "Sceptre", tierSceptre, section, tierValue, tierBaseInclude, tierBaseExclude);
+            ForEachLine(overview, "Staff", tierStaff, section, tierValue, tierBaseInclude, tierBaseExclude);
+            ForEachLine(overview, "One Handed Sword", tier1HSword, section, tierValue, tierBaseInclude, tierBaseExclude);
+            ForEachLine(overview, "Two Handed Sword", tier2HSword, section, tierValue, tierBaseInclude, tierBaseExclude);
+            ForEachLine(overview, "Wand", tierWand, section, tierValue, tierBaseInclude, tierBaseExclude);
+            ForEachLine(overview, "Body Armour", tierBody, section, tierValue, tierBaseInclude, tierBaseExclude);
+            ForEachLine(overview, "Boots", tierBoots, section, tierValue, tierBaseInclude, tierBaseExclude);
+            ForEachLine(overview, "Gloves", tierGloves, section, tierValue, tierBaseInclude, tierBaseExclude);
+            ForEachLine(overview, "Helmet", tierHelmet, section, tierValue, tierBaseInclude, tierBaseExclude);
+            ForEachLine(overview, "Shield", tierShield, section, tierValue, tierBaseInclude, tierBaseExclude);
+            ForEachLine(overview, "Quiver", tierQuiver, section, tierValue, tierBaseInclude, tierBaseExclude);
         }
         /// <summary>
         /// A base is taken only if its level requirement is &lt;= 86, it has no variant and its
-        /// price is &gt;= tierValue. Because sended is local, each base is taken at most once per
+        /// price is &gt;= tierValue. Because taken is local, each base is taken at most once per
         /// call.
         /// </summary>
-        public static void ForEachLine(object lnb, string type, Boolean tierBool, string section, int tierValue, List<string> tierBaseInclude, List<string> tierBaseExclude)
+        public static void ForEachLine(Root overview, string type, Boolean tierBool, string section, int tierValue, List<string> tierBaseInclude, List<string> tierBaseExclude)
         {
-            int f = 0;
-            List<string> sended = new List<string>();
-            Root lnbRoot = JsonConvert.DeserializeObject<Root>(File.ReadAllText("data/ninja.base.json", Encoding.UTF8));
-            foreach (Line l in lnbRoot.lines)
+            int accepted = 0;
+            List<string> taken = new List<string>();
+            foreach (Line l in overview.lines)
             {
                 string[] lstInt = GetIntBases();
-                string[] lstStr = Str();
+                string[] lstStr = GetStrBases();
                 string[] lstDex = GetDexBases();
                 // "Serpent Wand" is left out only in this branch; the include-list branch below
                 // does not check for it.
-                if (l.itemType == type && tierBool == true && l.levelRequired <= 86 && l.variant == null && l.chaosValue >= tierValue && !sended.Contains(l.baseType) && l.baseType != "Serpent Wand")
+                if (l.itemType == type && tierBool == true && l.levelRequired <= 86 && l.variant == null && l.chaosValue >= tierValue && !taken.Contains(l.baseType) && l.baseType != "Serpent Wand")
                 {
                     // tierBaseExclude is read only when the type is turned on, and tierBaseInclude
                     // only when it is turned off.
                     if (!tierBaseExclude.Contains(l.baseType))
                     {
-                        f++;
+                        accepted++;
                         iBA.Add(l.baseType);
                         // A base goes into every attribute bucket whose list matches it, and then
                         // it leaves Base. For example, "Carnal Sceptre" contains "Carnal" from the
@@ -100,17 +99,17 @@ namespace PoE_ElvoVan.generator
                         if (lstInt.Any(l.baseType.Contains)) { iBIntA.Add(l.baseType);iBA.Remove(l.baseType); }
                         if (lstStr.Any(l.baseType.Contains)) { iBStrA.Add(l.baseType); iBA.Remove(l.baseType); }
                         if (lstDex.Any(l.baseType.Contains)) { iBDexA.Add(l.baseType); iBA.Remove(l.baseType); }
-                        sended.Add(l.baseType);
+                        taken.Add(l.baseType);
                     }
                 }
-                else if (l.itemType == type && tierBool == false && l.levelRequired <= 86  && l.variant == null && l.chaosValue >= tierValue && tierBaseInclude.Contains(l.baseType) && !sended.Contains(l.baseType))
+                else if (l.itemType == type && tierBool == false && l.levelRequired <= 86  && l.variant == null && l.chaosValue >= tierValue && tierBaseInclude.Contains(l.baseType) && !taken.Contains(l.baseType))
                 {
-                    f++;
+                    accepted++;
                     iBA.Add(l.baseType);
                     if (lstInt.Any(l.baseType.Contains)) { iBIntA.Add(l.baseType); iBA.Remove(l.baseType); }
                     if (lstStr.Any(l.baseType.Contains)) { iBStrA.Add(l.baseType); iBA.Remove(l.baseType); }
                     if (lstDex.Any(l.baseType.Contains)) { iBDexA.Add(l.baseType); iBA.Remove(l.baseType); }
-                    sended.Add(l.baseType);
+                    taken.Add(l.baseType);
                 }
             }
             // Concatenating onto a null string starts from empty. So the first call, where the
@@ -119,10 +118,10 @@ namespace PoE_ElvoVan.generator
             foreach (string s in iBIntA) { iBInt = iBInt + String.Format(" \"{0}\"", s); }
             foreach (string s in iBStrA) { iBStr = iBStr + String.Format(" \"{0}\"", s); }
             foreach (string s in iBDexA) { iBDex = iBDex + String.Format(" \"{0}\"", s); }
-            // f counts accepted bases, so it is non-zero exactly when some bucket has entries.
-            // Each bucket writes its blocks only when it is not empty, so no block here is written
+            // accepted counts the bases taken, so it is non-zero exactly when some bucket has
+            // entries. Each bucket writes its blocks only when it is not empty, so no block here is written
             // with an empty list.
-            if (f != 0)
+            if (accepted != 0)
             {
                 // Base // 54 54 54 255
                 if(iBA.Count >= 1) { GenerateFile(section, iB, type, "Base", "    SetBackgroundColor 54 54 54 255"); }
@@ -135,7 +134,7 @@ namespace PoE_ElvoVan.generator
             }
             // The reset comes after writing, so the next item type does not inherit this type's
             // bases.
-            f = 0; iBA = new List<string>(); iBIntA = new List<string>(); iBStrA = new List<string>(); iBDexA = new List<string>();
+            iBA = new List<string>(); iBIntA = new List<string>(); iBStrA = new List<string>(); iBDexA = new List<string>();
             iB = "";
             iBInt = "";
             iBStr = "";

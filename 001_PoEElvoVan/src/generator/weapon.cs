@@ -17,20 +17,20 @@ namespace PoE_ElvoVan.generator
         /// </summary>
         public static void Gen(string section, int uniquev)
         {
-            Root lnb = JsonConvert.DeserializeObject<Root>(File.ReadAllText("data/ninja.weapon.json", Encoding.UTF8));
-            List<string> sended = new List<string>();
+            Root overview = JsonConvert.DeserializeObject<Root>(File.ReadAllText("data/ninja.weapon.json", Encoding.UTF8));
+            List<string> taken = new List<string>();
             iB = null;
-            foreach (Line l in lnb.lines)
+            foreach (Line l in overview.lines)
             {
                 // The price is rounded to a whole number before the comparison, halves to even.
                 // With uniquev 50, a price of 49.5 qualifies and 48.5 does not.
                 int chaosValue = Convert.ToInt32(l.chaosValue);
                 int? links = l.links;
-                // Entries with a link count are skipped. sended keeps each base once when several
+                // Entries with a link count are skipped. taken keeps each base once when several
                 // uniques share it.
-                if (chaosValue >= uniquev && !sended.Contains(l.baseType) && links == null)
+                if (chaosValue >= uniquev && !taken.Contains(l.baseType) && links == null)
                 {
-                    sended.Add(l.baseType);
+                    taken.Add(l.baseType);
                     iB = iB + String.Format(" \"{0}\"", l.baseType);
                 }
             }

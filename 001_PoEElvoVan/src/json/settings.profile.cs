@@ -211,10 +211,7 @@ namespace PoE_ElvoVan.json
 
             return content.tierBaseExclude;
         }
-        /// <summary>
-        /// This returns the Structures list, not the single structure value that WriteSection sets.
-        /// </summary>
-        internal static List<string> GetStructure()
+        internal static List<string> GetStructures()
         {
             SETTINGS content = JsonConvert.DeserializeObject<SETTINGS>(File.ReadAllText("profiles/" + main.profilename + "/" + main.profilename + ".json"));
 
