@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Security.Cryptography;
 using System.Text;
 using Newtonsoft.Json;
 
@@ -87,13 +86,11 @@ namespace PoE_ElvoVan.compiler {
             // "blocks" must be present in the JSON, or the loop below fails on a null list.
             var root = JsonConvert.DeserializeObject<RootBlocks>(json);
             foreach (Block bl in root.blocks) {
-                string type = filter;
-                string bltype = bl.Type;
                 // Set on every block so the shared path points at this filter's copy of the
                 // section, e.g. "out/Strict/gems.filter".
                 outpath = "out/" + filter + "/" + section + ".filter";
 
-                DoCompile(bl, bltype, filter);
+                DoCompile(bl, bl.Type, filter);
             }
         }
 
@@ -113,7 +110,7 @@ namespace PoE_ElvoVan.compiler {
 
         public static void DoCompile(Block bl, string bltype, string filter) {
             // A blank line before each block keeps the blocks apart in the output.
-            File.AppendAllText(outpath, "" + System.Environment.NewLine);
+            File.AppendAllText(outpath, System.Environment.NewLine);
             
             string show;
 
@@ -130,7 +127,7 @@ namespace PoE_ElvoVan.compiler {
                 show = "Hide";
             }
             
-            File.AppendAllText(outpath, "" + show + System.Environment.NewLine);
+            File.AppendAllText(outpath, show + System.Environment.NewLine);
 
             if(bl.Class != null) {
                 foreach (object Class in bl.Class) {
@@ -169,7 +166,7 @@ namespace PoE_ElvoVan.compiler {
             }
             
             if (bl.SetFontSize != null) {
-                File.AppendAllText(outpath, "    SetFontSize " + bl.SetFontSize + "" + System.Environment.NewLine);
+                File.AppendAllText(outpath, "    SetFontSize " + bl.SetFontSize + System.Environment.NewLine);
             }
             
             // Conditions must not be null. Each becomes one indented line, e.g. ItemLevel, ">=",
@@ -310,29 +307,16 @@ namespace PoE_ElvoVan.compiler {
             
             // If Source block is Normal & Destination Filter is Strict, Block is already Hidden.
             // No Actions to apply to this block.
-            if((bltype == "Normal") && (filter == "Strict")) {} else {
+            if(!((bltype == "Normal") && (filter == "Strict"))) {
                 
                 // Actions must not be null when this loop is reached. A null value joins as empty
                 // text, leaving extra spaces.
                 foreach (Action act in bl.Actions) {
                 string actname = act.Name;
-                string actva = "";
-                string actvb = "";
-                string actvc = "";
-                string actvd =  "";
-                
-                if(actva != null) {
-                    actva = act.ValueA;
-                }
-                if (actvb != null) {
-                    actvb = act.ValueB;
-                }
-                if (actvc != null) {
-                    actvc = act.ValueC;
-                }
-                if (actvd != null) {
-                    actvd = act.ValueD;
-                }
+                string actva = act.ValueA;
+                string actvb = act.ValueB;
+                string actvc = act.ValueC;
+                string actvd = act.ValueD;
 
                 switch (act.Name) {
                     case "PlayAlertSound":

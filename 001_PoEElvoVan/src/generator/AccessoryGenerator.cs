@@ -15,20 +15,17 @@ namespace PoE_ElvoVan.generator
         /// </summary>
         public static void GenAccessory(string section, int uniquev)
         {
-            var list = new System.Collections.Generic.List<string>();
             iB = null;
             var contents = File.ReadAllText("data/ninja.accessory.json", Encoding.UTF8);
             var jsonData = JsonConvert.DeserializeObject<Root>(contents);
             foreach (Line l in jsonData.lines)
             {
-                int value1 = Convert.ToInt32(l.chaosValue);
-                int value2 = Convert.ToInt32(uniquev);
-                if (value1 < value2)
+                int chaosValue = Convert.ToInt32(l.chaosValue);
+                if (chaosValue < uniquev)
                 {
                     continue;
                 }
 
-                list.Add(l.baseType);
                 // Each name gets a leading space and quotes, giving a list such as  "A" "B".
                 iB += string.Format(" \"{0}\"", l.baseType);
             }

@@ -26,18 +26,15 @@ namespace PoE_ElvoVan.generator
         /// </summary>
         public static string[] GetIntBases()
         {
-            string[] lstInt = new string[] { "Wand", "Sorcerer", "Mind", "Bone", "Silk", "Arcanist", "Spirit", "Solaris", "Slippers", "Samite", "Demon's Horn", "Conjurer Gloves", "Slaughter Knife", "Deicide", "Conjurer", "Necromancer", "Deicide", "Platinum Kris", "Zealot Boots", "Golden Kris", "Steel Circlet", "Butcher Knife", "Embroidered Gloves", "Void Sceptre", "Opal Sceptre", "Abyssal Sceptre", "Crystal Sceptre", "Carnal Sceptre", "Vaal Sceptre", "Quartz Sceptre", "Shadow Sceptre", "Grinning Fetish", "Crystal Sceptre", "Lead Sceptre", "Blood Sceptre", "Royal Sceptre", "Stabilising Sceptre", "Abyssal Sceptre", "Karui Sceptre", "Tyrant's Sekhem", "Opal Sceptre", "Platinum Sceptre", "Vaal Sceptre", "Carnal Sceptre", "Void Sceptre", "Alternating Sceptre", "Sambar Sceptre" };
-            return lstInt;
+            return new string[] { "Wand", "Sorcerer", "Mind", "Bone", "Silk", "Arcanist", "Spirit", "Solaris", "Slippers", "Samite", "Demon's Horn", "Conjurer Gloves", "Slaughter Knife", "Deicide", "Conjurer", "Necromancer", "Deicide", "Platinum Kris", "Zealot Boots", "Golden Kris", "Steel Circlet", "Butcher Knife", "Embroidered Gloves", "Void Sceptre", "Opal Sceptre", "Abyssal Sceptre", "Crystal Sceptre", "Carnal Sceptre", "Vaal Sceptre", "Quartz Sceptre", "Shadow Sceptre", "Grinning Fetish", "Crystal Sceptre", "Lead Sceptre", "Blood Sceptre", "Royal Sceptre", "Stabilising Sceptre", "Abyssal Sceptre", "Karui Sceptre", "Tyrant's Sekhem", "Opal Sceptre", "Platinum Sceptre", "Vaal Sceptre", "Carnal Sceptre", "Void Sceptre", "Alternating Sceptre", "Sambar Sceptre" };
         }
         public static string[] GetStrBases()
         {
-            string[] lstStr = new string[] { "Astral", "Tower", "Burgonet", "Ancient", "Fencer", "Goliath", "Pig-Faced", "Crusader Boots", "Vaal Gauntlets", "Prophet Crown", "Antique Greaves", "Vaal Greaves", "Siege Helmet", "Reinforced Greaves", "Soldier Boots", "Aventail Helmet", "Reaver Helmet", "Saint's Hauberk", "Samnite Helmet" };
-            return lstStr;
+            return new string[] { "Astral", "Tower", "Burgonet", "Ancient", "Fencer", "Goliath", "Pig-Faced", "Crusader Boots", "Vaal Gauntlets", "Prophet Crown", "Antique Greaves", "Vaal Greaves", "Siege Helmet", "Reinforced Greaves", "Soldier Boots", "Aventail Helmet", "Reaver Helmet", "Saint's Hauberk", "Samnite Helmet" };
         }
         public static string[] GetDexBases()
         {
-            string[] lstDex = new string[] { "Claw", "Bow", "Quiver", "Deerskin", "Ambusher", "Wyrmscale", "Gouger", "Dagger", "Spiked", "Hood", "Ursine", "Oak", "Carnal", "Vaal Buckler", "Nightmare Bascinet", "Poignard", "Gutting Knife", "Vaal Mask", "Throat Stabber", "Lion Pelt", "Stealth Gloves", "Battle Buckler", "Shagreen Boots", "Shagreen Gloves", "Sharkskin Gloves", "Enameled Buckler", "Corsair Sword", "Slink Boots", "Stealth Boots", "Slink Gloves", "Wolf Pelt" };
-            return lstDex;
+            return new string[] { "Claw", "Bow", "Quiver", "Deerskin", "Ambusher", "Wyrmscale", "Gouger", "Dagger", "Spiked", "Hood", "Ursine", "Oak", "Carnal", "Vaal Buckler", "Nightmare Bascinet", "Poignard", "Gutting Knife", "Vaal Mask", "Throat Stabber", "Lion Pelt", "Stealth Gloves", "Battle Buckler", "Shagreen Boots", "Shagreen Gloves", "Sharkskin Gloves", "Enameled Buckler", "Corsair Sword", "Slink Boots", "Stealth Boots", "Slink Gloves", "Wolf Pelt" };
         }
         /// <summary>
         /// Each bool turns on one item type. When true, every qualifying base of that type is taken

@@ -18,21 +18,18 @@ namespace PoE_ElvoVan.generator
             Fossile
             */
             iB = null;
-            var list = new System.Collections.Generic.List<string>();
             var contents = File.ReadAllText("data/ninja.fossil.json", Encoding.UTF8);
             var jsonData = JsonConvert.DeserializeObject<Root>(contents);
             foreach (Line l in jsonData.lines)
             {
-                int value1 = Convert.ToInt32(l.chaosValue);
-                int value2 = Convert.ToInt32(fossilv);
+                int chaosValue = Convert.ToInt32(l.chaosValue);
                 // Example: fossils priced 10 and 3 with fossilv 5 keep only the first, giving
                 // BaseType "X".
-                if (value1 < value2)
+                if (chaosValue < fossilv)
                 {
                     continue;
                 }
 
-                list.Add(l.name);
                 iB += string.Format(" \"{0}\"", l.name);
             }
             // If no name has been added, BaseType gets an empty quoted name so the line still has

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
 using System.Text;
@@ -21,11 +20,10 @@ namespace PoE_ElvoVan.generator
         /// </summary>
         public static void Gen(string section)
         {
-            List<string> allItems = new List<string>();
             iBbasic = iB5c = iB10c = iB100c = iBhigh = null;
             // scarabs
-            Root scarab = JsonConvert.DeserializeObject<Root>(File.ReadAllText("data/ninja.scarab.json", Encoding.UTF8));
-            foreach (Line l in scarab.lines)
+            Root overview = JsonConvert.DeserializeObject<Root>(File.ReadAllText("data/ninja.scarab.json", Encoding.UTF8));
+            foreach (Line l in overview.lines)
             {
                 // Bands compare whole numbers, so a fractional price is rounded to the nearest
                 // integer, halves to even, before banding. For example, 1.4 becomes 1 and lands in
@@ -37,7 +35,6 @@ namespace PoE_ElvoVan.generator
                     // The bands <= 1, 2-5, 6-10, 11-100 and > 100 are disjoint and together cover
                     // every integer, so each scarab lands in exactly one band. Zero and negative
                     // prices fall into this first band.
-                    allItems.Add(l.name);
                     // Each name is added as a space and then the quoted name, so the band string
                     // reads like  "A" "B" and can follow "BaseType" directly.
                     iBbasic = iBbasic + String.Format(" \"{0}\"", l.name);
@@ -45,25 +42,21 @@ namespace PoE_ElvoVan.generator
                 // <= 5c
                 if (chaosValue <= 5 && chaosValue > 1)
                 {
-                    allItems.Add(l.name);
                     iB5c = iB5c + String.Format(" \"{0}\"", l.name);
                 }
                 // <= 10c
                 if (chaosValue <= 10 && chaosValue > 5)
                 {
-                    allItems.Add(l.name);
                     iB10c = iB10c + String.Format(" \"{0}\"", l.name);
                 }
                 // <= 100c
                 if (chaosValue <= 100 && chaosValue > 10)
                 {
-                    allItems.Add(l.name);
                     iB100c = iB100c + String.Format(" \"{0}\"", l.name);
                 }
                 // > 100c
                 if (chaosValue > 100)
                 {
-                    allItems.Add(l.name);
                     iBhigh = iBhigh + String.Format(" \"{0}\"", l.name);
                 }
             }
