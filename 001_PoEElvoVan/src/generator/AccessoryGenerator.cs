@@ -10,8 +10,8 @@ namespace PoE_ElvoVan.generator
         static string iB;
 
         /// <summary>
-        /// Gathers base types whose chaosValue, as an int, is at least uniquev. The path is relative
-        /// to the working directory.
+        /// Gathers base types whose chaosValue, as an int, is at least uniquev. The path is
+        /// relative to the working directory.
         /// </summary>
         public static void GenAccessory(string section, int uniquev)
         {

@@ -116,8 +116,8 @@ namespace PoE_ElvoVan.generator
             foreach (string s in iBStrA) { iBStr = iBStr + String.Format(" \"{0}\"", s); }
             foreach (string s in iBDexA) { iBDex = iBDex + String.Format(" \"{0}\"", s); }
             // accepted counts the bases taken, so it is non-zero exactly when some bucket has
-            // entries. Each bucket writes its blocks only when it is not empty, so no block here is written
-            // with an empty list.
+            // entries. Each bucket writes its blocks only when it is not empty, so no block here
+            // is written with an empty list.
             if (accepted != 0)
             {
                 // Base // 54 54 54 255
